@@ -245,7 +245,8 @@ namespace Monetization.Payments
                 OfferType.Recurrent,
                 _currency,
                 null,
-                crossedOutSubscriptionPricesProvider.GetCrossedOutLongPeriodPrice());
+                crossedOutSubscriptionPricesProvider.GetCrossedOutLongPeriodPrice(),
+                subscriptionPricesProvider.GetLongPeriodPrice());
 
             var unlimitedPeriodOffer = new Offer(
                 subscriptionPricesProvider.GetUnlimitedPeriodPrice(),

@@ -2,14 +2,9 @@ using Analytics;
 using Common.Services;
 using Common.Tools;
 using Common.Tools.Utils;
-using Monetization.Controls;
 using Monetization.Model;
-using Monetization.Packs.Features.StripeShoppingChart;
 using Monetization.Payments;
-using Monetization.Payments.PayPal;
 using Monetization.Payments.Stripe;
-using Monetization.Payments.Stripe.Models;
-using Monetization.Services.CustomerData;
 using Monetization.Services.TextProviders.AdditionalItems;
 using Monetization.Services.TextProviders.Stripe;
 

@@ -1,0 +1,10 @@
+namespace Monetization.Model
+{
+	public enum StripeShoppingCartState
+	{
+		Enter,
+		Loading,
+		Success,
+		Fail
+	}
+}

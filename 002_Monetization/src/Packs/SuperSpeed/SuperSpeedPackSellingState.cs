@@ -1,0 +1,6 @@
+namespace Monetization.Packs.SuperSpeed
+{
+    public enum SuperSpeedPackSellingState
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Monetization.Payments
+{
+    public interface IPaymentInfo
+    {
+        IOffer Offer { get; }
+
+        Guid PaymentSessionId { get; }
+    }
+}

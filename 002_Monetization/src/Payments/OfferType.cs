@@ -1,0 +1,14 @@
+namespace Monetization.Payments
+{
+    public enum OfferType
+    {
+        Subscribe,
+        Recurrent,
+        RecurrentYearly,
+        OneTime,
+        Weekly,
+        Monthly,
+        Semiyearly,
+        Yearly
+    }
+}

@@ -1,0 +1,6 @@
+namespace Monetization.Wizards
+{
+    public interface IOneClickToCheckoutSellingWizard
+    {
+    }
+}

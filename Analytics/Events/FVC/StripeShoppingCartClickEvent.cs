@@ -1,0 +1,9 @@
+namespace Analytics.Events.FVC
+{
+    public class StripeShoppingCartClickEvent : AnalyticsEvent
+    {
+        public StripeShoppingCartClickEvent(string productName) : base(productName)
+        {
+        }
+    }
+}

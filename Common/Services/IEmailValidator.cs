@@ -1,0 +1,7 @@
+namespace Common.Services
+{
+    public interface IEmailValidator
+    {
+        bool IsEmailValid(string email);
+    }
+}

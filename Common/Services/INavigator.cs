@@ -1,0 +1,7 @@
+namespace Common.Services
+{
+    public interface INavigator
+    {
+        void CloseByInstance(object instance);
+    }
+}
