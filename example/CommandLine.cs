@@ -34,7 +34,7 @@ namespace Example
 
         public string Get(string name, string defaultValue) => _arguments.GetValueOrDefault(name, defaultValue);
 
-        public static decimal ParsePrice(string text) => decimal.Parse(text, CultureInfo.InvariantCulture);
+        public static decimal ParsePrice(string text) => decimal.Parse(text, NumberStyles.Number & ~NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
 
         public static TEnum ParseEnum<TEnum>(string text) where TEnum : struct =>
             Enum.TryParse<TEnum>(text, out var value) ? value : throw new ArgumentException($"{text} is no {typeof(TEnum).Name}; one of: {string.Join(", ", Enum.GetNames(typeof(TEnum)))}");

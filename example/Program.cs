@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Common.Services;
 using Example;
@@ -46,7 +47,7 @@ void PrintOffers()
     var factory = new PackOffersFactory(line);
     foreach (var method in typeof(IPackOffersFactory).GetMethods())
     {
-        var result = method.Invoke(factory, new object[] { line });
+        var result = method.Invoke(factory, BindingFlags.DoNotWrapExceptions, null, new object[] { line }, null);
         foreach (var offer in result as IEnumerable<IOffer> ?? new[] { (IOffer)result })
             Console.WriteLine($"{method.Name}: {offer.Product} {offer.Pack} {offer.Type} price {offer.Price} crossed-out {offer.CrossedOutPrice}"
                 + (offer is SubscriptionOffer subscription ? $" renewal {subscription.RenewalPrice}" : "")
