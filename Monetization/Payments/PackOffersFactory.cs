@@ -34,11 +34,11 @@ namespace Monetization.Payments
         {
             // An explicit cast rather than "as", so a provider without crossed-out prices fails
             // here at once instead of passing a null reference further down.
-            var crossedOutSubscriptionPricesProvider = ((ICrossedOutSubscriptionPricesProvider) subscriptionPricesProvider);
+            var crossedOutSubscriptionPricesProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
 
             // This short offer uses the weekly web product with OfferType.Subscribe. The other
             // packs' short offers use a monthly product instead.
-            var shortPeriodPeriod = new SubscriptionOffer(
+            var shortPeriodOffer = new SubscriptionOffer(
                 subscriptionPricesProvider.GetInitialShortPeriodPrice(),
                 Products.WEBFull1w,
                 PackType.AllAudioVideo,
@@ -83,7 +83,7 @@ namespace Monetization.Payments
 
                 // Same price, product, pack type and crossed-out price as the plain lifetime
                 // offer. The bundled items are the only difference between the two groups.
-                var unlimitedPeriodOfferWithMp3Pack = new Offer(
+                var unlimitedPeriodOfferWithAdditionalItems = new Offer(
                     subscriptionPricesProvider.GetUnlimitedPeriodPrice(),
                     Products.WEB,
                     PackType.AllAudioVideo,
@@ -95,10 +95,10 @@ namespace Monetization.Payments
 
                 // The lifetime slot is replaced, not added to, so the list keeps three offers in
                 // either group.
-                return new IOffer[] {shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOfferWithMp3Pack};
+                return new IOffer[] {shortPeriodOffer, longPeriodOffer, unlimitedPeriodOfferWithAdditionalItems};
             }
 
-            return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOffer };
+            return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOffer };
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace Monetization.Payments
         {
             var crossedOutSubscriptionPricesProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
 
-            var shortPeriodPeriod = new SubscriptionOffer(
+            var shortPeriodOffer = new SubscriptionOffer(
                subscriptionPricesProvider.GetInitialShortPeriodPrice(),
                Products.AllPackFull1w,
                PackType.AllAudioVideoOffline,
@@ -145,7 +145,7 @@ namespace Monetization.Payments
             {
                 var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
 
-                var unlimitedPeriodOfferWithMp3Pack = new Offer(
+                var unlimitedPeriodOfferWithAdditionalItems = new Offer(
                     subscriptionPricesProvider.GetUnlimitedPeriodPrice(),
                     Products.Gold,
                     PackType.AllAudioVideoOffline,
@@ -155,10 +155,10 @@ namespace Monetization.Payments
                     crossedOutSubscriptionPricesProvider.GetCrossedOutUnlimitedPeriodPrice(),
                     additionalItems);
 
-                return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOfferWithMp3Pack };
+                return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOfferWithAdditionalItems };
             }
 
-            return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOffer };
+            return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOffer };
         }
 
         /// <summary>
@@ -170,7 +170,7 @@ namespace Monetization.Payments
         {
             var crossedOutSubscriptionPricesProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
 
-            var shortPeriodPeriod = new SubscriptionOffer(
+            var shortPeriodOffer = new SubscriptionOffer(
                 subscriptionPricesProvider.GetInitialShortPeriodPrice(),
                 Products.MegaPackFull1m,
                 PackType.AllAudioVideoOfflineWithoutBrandingAndWithoutQueue,
@@ -203,7 +203,7 @@ namespace Monetization.Payments
             {
                 var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
 
-                var unlimitedPeriodOfferWithMp3Pack = new Offer(
+                var unlimitedPeriodOfferWithAdditionalItems = new Offer(
                     subscriptionPricesProvider.GetUnlimitedPeriodPrice(),
                     Products.MegaPack,
                     PackType.AllAudioVideoOfflineWithoutBrandingAndWithoutQueue,
@@ -213,10 +213,10 @@ namespace Monetization.Payments
                     crossedOutSubscriptionPricesProvider.GetCrossedOutUnlimitedPeriodPrice(),
                     additionalItems);
 
-                return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOfferWithMp3Pack };
+                return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOfferWithAdditionalItems };
             }
 
-            return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOffer };
+            return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOffer };
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace Monetization.Payments
         {
             var crossedOutSubscriptionPricesProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
 
-            var shortPeriodPeriod = new SubscriptionOffer(
+            var shortPeriodOffer = new SubscriptionOffer(
                 subscriptionPricesProvider.GetInitialShortPeriodPrice(),
                 Products.MegaPackEverywhereFull1m,
                 PackType.AllAudioVideoOfflineWithoutBrandingAndWithoutQueue,
@@ -257,7 +257,7 @@ namespace Monetization.Payments
                 null,
                 crossedOutSubscriptionPricesProvider.GetCrossedOutUnlimitedPeriodPrice());
 
-            return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOffer };
+            return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOffer };
         }
 
         /// <summary>
@@ -268,7 +268,7 @@ namespace Monetization.Payments
         {
             var crossedOutSubscriptionPricesProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
 
-            var shortPeriodPeriod = new SubscriptionOffer(
+            var shortPeriodOffer = new SubscriptionOffer(
                 subscriptionPricesProvider.GetInitialShortPeriodPrice(),
                 Products.MP3Full1m,
                 PackType.AudioOnly,
@@ -301,7 +301,7 @@ namespace Monetization.Payments
             {
                 var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
 
-                var unlimitedPeriodOfferWithMp3Pack = new Offer(
+                var unlimitedPeriodOfferWithAdditionalItems = new Offer(
                     subscriptionPricesProvider.GetUnlimitedPeriodPrice(),
                     Products.MP3,
                     PackType.AudioOnly,
@@ -312,11 +312,11 @@ namespace Monetization.Payments
                     additionalItems);
 
                 
-                return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOfferWithMp3Pack };
+                return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOfferWithAdditionalItems };
             
             }
 
-            return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOffer };
+            return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOffer };
         }
 
         /// <summary>
@@ -327,7 +327,7 @@ namespace Monetization.Payments
         {
             var crossedOutSubscriptionPricesProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
 
-            var shortPeriodPeriod = new SubscriptionOffer(
+            var shortPeriodOffer = new SubscriptionOffer(
                 subscriptionPricesProvider.GetInitialShortPeriodPrice(),
                 Products.SubtitlesPackFull1m,
                 PackType.AllExceptAudioOffline,
@@ -360,7 +360,7 @@ namespace Monetization.Payments
             {
                 var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
 
-                var unlimitedPeriodOfferWithMp3Pack = new Offer(
+                var unlimitedPeriodOfferWithAdditionalItems = new Offer(
                     subscriptionPricesProvider.GetUnlimitedPeriodPrice(),
                     Products.Subtitles,
                     PackType.AllExceptAudioOffline,
@@ -370,10 +370,10 @@ namespace Monetization.Payments
                     crossedOutSubscriptionPricesProvider.GetCrossedOutUnlimitedPeriodPrice(),
                     additionalItems);
 
-                return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOfferWithMp3Pack };
+                return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOfferWithAdditionalItems };
             }
 
-            return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOffer };
+            return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOffer };
         }
 
         /// <summary>
@@ -384,7 +384,7 @@ namespace Monetization.Payments
         {
             var crossedOutSubscriptionPricesProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
 
-            var shortPeriodPeriod = new SubscriptionOffer(
+            var shortPeriodOffer = new SubscriptionOffer(
                 subscriptionPricesProvider.GetInitialShortPeriodPrice(),
                 Products.SuperSpeedFull1m,
                 PackType.AllExceptAudio,
@@ -417,7 +417,7 @@ namespace Monetization.Payments
             {
                 var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
 
-                var unlimitedPeriodOfferWithMp3Pack = new Offer(
+                var unlimitedPeriodOfferWithAdditionalItems = new Offer(
                     subscriptionPricesProvider.GetUnlimitedPeriodPrice(),
                     Products.SuperSpeed,
                     PackType.AllExceptAudio,
@@ -427,10 +427,10 @@ namespace Monetization.Payments
                     crossedOutSubscriptionPricesProvider.GetCrossedOutUnlimitedPeriodPrice(),
                     additionalItems);
 
-                return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOfferWithMp3Pack };
+                return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOfferWithAdditionalItems };
             }
 
-            return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOffer };
+            return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOffer };
         }
 
         /// <summary>
@@ -441,7 +441,7 @@ namespace Monetization.Payments
         {
             var crossedOutSubscriptionPricesProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
 
-            var shortPeriodPeriod = new SubscriptionOffer(
+            var shortPeriodOffer = new SubscriptionOffer(
                 subscriptionPricesProvider.GetInitialShortPeriodPrice(),
                 Products.BrandingPackFull1m,
                 PackType.AllAudioVideoOfflineWithoutBranding,
@@ -474,7 +474,7 @@ namespace Monetization.Payments
             {
                 var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
 
-                var unlimitedPeriodOfferWithMp3Pack = new Offer(
+                var unlimitedPeriodOfferWithAdditionalItems = new Offer(
                     subscriptionPricesProvider.GetUnlimitedPeriodPrice(),
                     Products.BrandingPack,
                     PackType.AllAudioVideoOfflineWithoutBranding,
@@ -484,10 +484,10 @@ namespace Monetization.Payments
                     crossedOutSubscriptionPricesProvider.GetCrossedOutUnlimitedPeriodPrice(),
                     additionalItems);
 
-                return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOfferWithMp3Pack };
+                return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOfferWithAdditionalItems };
             }
 
-            return new IOffer[] { shortPeriodPeriod, longPeriodOffer, unlimitedPeriodOffer };
+            return new IOffer[] { shortPeriodOffer, longPeriodOffer, unlimitedPeriodOffer };
         }
 
         /// <summary>
@@ -729,14 +729,12 @@ namespace Monetization.Payments
         /// </summary>
         private IAdditionalOfferItem[] GetAdditionalItems(IAdditionalItemPriceProvider priceProvider)
         {
-            var additionalItems = new IAdditionalOfferItem[]
+            return new IAdditionalOfferItem[]
             {
                 new AdditionalOfferItem(Products.GifProduct, OfferType.OneTime, priceProvider.GetAdditionalItemPrice()),
                 new AdditionalOfferItem(Products.CollageProduct, OfferType.OneTime, priceProvider.GetAdditionalItemPrice()),
                 new AdditionalOfferItem(Products.ScreenRecorderProduct, OfferType.OneTime, priceProvider.GetAdditionalItemPrice()), 
             };
-
-            return additionalItems;
         }
     }
 }
