@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -41,8 +40,8 @@ namespace Monetization.ViewModels
 		/// Placeholders in the subscription checkout footer. %price% becomes the renewal price and
 		/// %date% the renewal date.
 		/// </summary>
-		private const string DiscountedPriceTotalPriceStringTag = "%price%";
-		private const string DiscountedPriceTotalPriceDateTag   = "%date%";
+		private const string RenewalPriceTag                    = "%price%";
+		private const string RenewalDateTag                     = "%date%";
 		#endregion
 
 		#region Private fields
@@ -79,7 +78,7 @@ namespace Monetization.ViewModels
 		/// Set the first time the PayPal tab is checked. Until then, unchecking raises no
 		/// PayPalTabClosed, so an initial false value does not report a close.
 		/// </summary>
-		private bool                            _notFirst;
+		private bool                            _wasPayPalTabOpened;
 		private bool                            _isSubscriptionInfoVisible;
 		private string                          _price;
 		private string                          _totalPrice;
@@ -343,12 +342,12 @@ namespace Monetization.ViewModels
 			{
 				if (value)
 				{
-					_notFirst = true;
+					_wasPayPalTabOpened = true;
 					PayPalTabOpened?.Invoke(this, new PayPalOpenedEventArgs(_paymentInfo));
 				}
 				else
 				{
-					if (_notFirst)
+					if (_wasPayPalTabOpened)
 						PayPalTabClosed?.Invoke();
 				}
 				OnPropertyChanged("PayPalPaymentOptionButtonChecked");
@@ -498,25 +497,24 @@ namespace Monetization.ViewModels
 			Price = BuildPriceLabel(paymentInfo, info => info.Offer.Price);
 			TotalPrice = BuildPriceLabel(paymentInfo, info => info.Offer.TotalPrice);
 			IsSubscriptionInfoVisible = _paymentInfo.Offer.Type.IsSubscription();
-			SubscriptionOffer subscriptionOffer;
 			// Only a SubscriptionOffer has a renewal price. With no footer text,
 			// SubscriptionRenewInformation stays null.
-			if ((subscriptionOffer = paymentInfo.Offer as SubscriptionOffer) != null)
+			if (paymentInfo.Offer is SubscriptionOffer subscriptionOffer)
 			{
 				var renewalPrice = $"{subscriptionOffer.Currency.ToCurrencyCode()} {subscriptionOffer.RenewalPrice.ToString("0.00",CultureInfo.InvariantCulture)}";
 				var footer = stripeCheckoutTextProvider.CheckoutFooter;
 				if (footer !=null)
-					SubscriptionRenewInformation = footer.Replace(DiscountedPriceTotalPriceStringTag, renewalPrice)
-														  .Replace(DiscountedPriceTotalPriceDateTag, GetSubscriptionRenewDate(subscriptionOffer).ToString("d", CultureInfo.CurrentUICulture));
+					SubscriptionRenewInformation = footer.Replace(RenewalPriceTag, renewalPrice)
+														  .Replace(RenewalDateTag, GetSubscriptionRenewDate(subscriptionOffer).ToString("d", CultureInfo.CurrentUICulture));
 			}
 			// Starts with every field marked valid, so nothing is highlighted before the first
 			// attempt.
 			RemoveInvalidFieldsHighlighting();
 		}
 
-		private static string BuildPriceLabel(IPaymentInfo paymentInfo, Expression<Func<IPaymentInfo, decimal>> pricePredicate)
+		private static string BuildPriceLabel(IPaymentInfo paymentInfo, Func<IPaymentInfo, decimal> priceSelector)
 		{
-			var offerPrice = pricePredicate.Compile().Invoke(paymentInfo);
+			var offerPrice = priceSelector(paymentInfo);
 			if (IsExitOffer(paymentInfo))
 				offerPrice = ApplyDiscountToExitOffer(offerPrice);
 			return $"{paymentInfo.Offer.Currency.ToCurrencyCode()} {offerPrice.ToString("0.00", CultureInfo.InvariantCulture)}";
@@ -532,7 +530,7 @@ namespace Monetization.ViewModels
 		/// </summary>
 		private static decimal ApplyDiscountToExitOffer(decimal exitOfferPrice)
 		{
-			return exitOfferPrice - new decimal(ExitOfferDiscountAmount);
+			return exitOfferPrice - ExitOfferDiscountAmount;
 		}
 
 		/// <summary>
